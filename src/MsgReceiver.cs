@@ -113,6 +113,7 @@ public class MsgReceiver : MonoBehaviour {
     }
 
     public void U3dGetPracticeData(string _data) {
+        PraticeData = _data;
         Messenger.Broadcast<string>("GetPraticeData", _data);
     }
 

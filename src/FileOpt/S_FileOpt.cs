@@ -13,6 +13,7 @@ namespace FileOpt {
         static private string dirPath;
 
         private static void getDirPatch() {
+            dirPath = Application.persistentDataPath + "/";
         }
 
         /// <summary>
