@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the racket's Animator: pausing stops time, which CameraRotate's unscaled drag outlives, and
-/// a slider drag shows the swing at that progress.
+/// Holds the racket's Animator: pausing stops time (CameraRotate turns on unscaled time, so dragging
+/// still works), and a slider drag shows the swing at that progress.
 /// </summary>
 public class SingleRecketController : MonoBehaviour {
     public Animator RecketAnimator;
