@@ -19,12 +19,10 @@ public class SDKTools : MonoBehaviour {
     public static void WriteFile(string fileName, string contant) {
         if (!string.IsNullOrEmpty(dirPath)) {
             if (!string.IsNullOrEmpty(fileName)) {
-                // OpenOrCreate keeps the old length, so a shorter write leaves old bytes after the
-                // new line.
-                FileStream f = new FileStream(dirPath + fileName, FileMode.OpenOrCreate, FileAccess.Write);
+                // Create empties an existing file, so a shorter write leaves no old bytes behind.
+                FileStream f = new FileStream(dirPath + fileName, FileMode.Create, FileAccess.Write);
                 StreamWriter stream = new StreamWriter(f, Encoding.UTF8);
-                // WriteLine adds a newline. ReadFile returns only the first line, so text with
-                // line breaks comes back cut short.
+                // WriteLine adds a newline, which ReadFile takes off again.
                 stream.WriteLine(contant);
                 stream.Close();
             } else {
@@ -45,9 +43,9 @@ public class SDKTools : MonoBehaviour {
             // A missing file logs an error and returns an empty string.
             if (File.Exists(dirPath + fileName)) {
                 StreamReader sr = File.OpenText(dirPath + fileName);
-                string temp = sr.ReadLine();
+                string temp = sr.ReadToEnd();
                 sr.Close();
-                return temp;
+                return temp.EndsWith(System.Environment.NewLine) ? temp.Substring(0, temp.Length - System.Environment.NewLine.Length) : temp;
             } else {
                 Debug.LogError("读取的文件不存在！");
                 return string.Empty;

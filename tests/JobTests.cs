@@ -220,6 +220,7 @@ public class JobTests : IDisposable {
         S_FileOpt.DeleteFile("store.txt");
         Assert.True(S_FileOpt.CrateFile("store.txt"));
         Assert.False(S_FileOpt.CrateFile("store.txt"));
+        new FileStream(Application.persistentDataPath + "/store.txt", FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
         Assert.True(S_FileOpt.FileExist("store.txt"));
         Assert.True(S_FileOpt.WriteFile("store.txt", "swing data", true));
         Assert.True(S_FileOpt.WriteFile("store.txt", "SWING", false));
@@ -237,10 +238,10 @@ public class JobTests : IDisposable {
     }
 
     [Fact]
-    public void SdkFileReturnsTheFirstLineAndLogsAnEmptyNameOrAMissingFile() {
+    public void SdkFileReturnsAllItsLinesAndLogsAnEmptyNameOrAMissingFile() {
         File.Delete(Application.persistentDataPath + "/sdk.txt");
         SDKTools.WriteFile("sdk.txt", "first\nsecond");
-        Assert.Equal("first", SDKTools.ReadFile("sdk.txt"));
+        Assert.Equal("first\nsecond", SDKTools.ReadFile("sdk.txt"));
 
         TextWriter console = Console.Error;
         StringWriter errors = new StringWriter();

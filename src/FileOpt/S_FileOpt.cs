@@ -96,7 +96,7 @@ namespace FileOpt {
             if (!string.IsNullOrEmpty(dirPath) && dirPath.Length > 0) {
                 //判断是否存在固定文件，不存在则创建
                 if (File.Exists(dirPath + file_name) == false) {
-                    File.CreateText(dirPath + file_name);
+                    File.CreateText(dirPath + file_name).Close();
                     return true;
                 } else {
                     Debug.LogError("文件" + file_name + "已经存在,未进行任何操作！");
