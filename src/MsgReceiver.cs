@@ -69,8 +69,8 @@ public class MsgReceiver : MonoBehaviour {
     }
     //设置2D角度
     private void ShowAngel(string _data) {
-        int sss = int.Parse(_data);
-        Messenger.Broadcast<int>("Draw2DAngel", sss);
+        int angle = int.Parse(_data);
+        Messenger.Broadcast<int>("Draw2DAngel", angle);
     }
 
     /// <summary>
