@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// The start: does the host's part and no more. It builds the scene as its inspector wiring would and
+/// Plays the host's part and no more: it builds the scene as its inspector wiring would and
 /// sends Awake as the engine does; then each line of standard input, "&lt;object&gt; &lt;method&gt;
 /// [&lt;argument&gt;]", is delivered with GameObject.SendMessage, as the host app's UnitySendMessage and
 /// the player's taps and drags are, and one line of what the scene shows is printed.

@@ -10,15 +10,15 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from a fresh scene built by the start; host messages and UI events go in through
+/// Each test starts from a fresh scene built by HostScene; host messages and UI events go in through
 /// GameObject.SendMessage, and broadcasts are heard with listeners that the test adds and removes.
 /// </summary>
-public class JobTests : IDisposable {
+public class ScriptTests : IDisposable {
     private readonly HostScene scene;
     private readonly List<string> heard = new List<string>();
     private readonly List<Action> removals = new List<Action>();
 
-    public JobTests() {
+    public ScriptTests() {
         SceneManager.LoadScene(0);
         Time.timeScale = 1;
         scene = new HostScene();
